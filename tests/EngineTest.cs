@@ -15,6 +15,7 @@ public abstract class EngineTest
     {
         PlayerPrefs.DeleteAll();
         Time.timeScale = 1;
+        Engine.quit = false;
         Input.acceleration = Vector3.zero;
         Application.platform = RuntimePlatform.LinuxPlayer;
         Engine.levels["empty"] = () => { };

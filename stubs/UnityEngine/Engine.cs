@@ -70,6 +70,7 @@ namespace UnityEngine
 
         internal static void Wake()
         {
+            if (building) return;
             List<MonoBehaviour> waking = awakes.ToList();
             awakes.Clear();
             foreach (MonoBehaviour b in waking.Where(b => b.gameObject.inLevel)) b.Message("Awake");

@@ -52,7 +52,7 @@ namespace UnityEngine
         {
             T component = new T { gameObject = this };
             Engine.Attach(this, component);
-            if (!Engine.building) Engine.Wake();
+            Engine.Wake();
             return component;
         }
 
