@@ -153,9 +153,6 @@ public class GUIManager : MonoBehaviour
             case MainStates.GameOver:
                 if (!GameOverScreen.activeSelf)
                 {
-                    // This runs only on the first GameOver frame, and OnGameOver has already
-                    // requested an interstitial before switching state, so two requests are made.
-                    AdmobVNTIS_Interstitial._showInterstitial();
                     MainScreen.SetActive(false);
                     SettingsScreen.SetActive(false);
                     InstructionsScreen.SetActive(false);
@@ -387,8 +384,7 @@ public class GUIManager : MonoBehaviour
 
     public void OnsSound()
     {
-        // OnsSound opens Instructions, not the Sounds screen.
-        currentState = MainStates.Instructions;
+        currentState = MainStates.Sounds;
     }
 
     void OnApplicationQuit()
@@ -406,6 +402,7 @@ public class GUIManager : MonoBehaviour
     }
     public void OnMoreApps()
     {
+        Application.OpenURL(moreAppURL);
     }
     public void OnQuitClicked()
     {

@@ -29,7 +29,7 @@ public class SoundManager : MonoBehaviour
     }
     public void PlayAgainstCarSound() 
     {
-        
+        soundSource.PlayOneShot(TruckCarSound);
     }
     void Awake()
     {

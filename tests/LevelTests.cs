@@ -37,6 +37,21 @@ public class LevelTests : EngineTest
     }
 
     [Fact]
+    public void MenuButtonsOpenTheirPanels()
+    {
+        Time.timeScale = 0;
+        Run("click GUIManager OnSettingsClicked");
+        Assert.Equal("Settings", Program.Panel());
+        Assert.Equal(1, Time.timeScale);
+        foreach (var (button, panel) in new[] { ("OnInstructionsClicked", "Instructions"), ("OnHighScoresClicked", "HighScores"),
+            ("OnsSound", "Sounds"), ("OnQuitClicked", "Quit"), ("OnNoClicked", "Main") })
+        {
+            Run("click GUIManager " + button);
+            Assert.Equal(panel, Program.Panel());
+        }
+    }
+
+    [Fact]
     public void BackKeyQuitsFromMainReturnsFromMenusAndPausesPlay()
     {
         Run("key Escape");
@@ -94,6 +109,29 @@ public class LevelTests : EngineTest
         float speed = movement.rb.velocity.z;
         Run("hold DownArrow", "frames 5", "release DownArrow");
         Assert.True(movement.rb.velocity.z < speed);
+    }
+
+    [Fact]
+    public void OffTheRoadEndsTheGameAndSavesOnlyAHigherBest()
+    {
+        PlayerPrefs.SetInt("HighScore", 2);
+        Run("click GUIManager OnGameClicked", "frames 20");
+        Logged();
+        Run("tilt 1", "frames 40");
+        string score = ScoreManager.Instance.score.ToString();
+        Assert.True(ball.transform.position.x > 8);
+        Assert.Equal("GameOver", Program.Panel());
+        Assert.Equal(1, Count(Logged(), "interstitial shows"));
+        Assert.Equal(score, PlayerPrefs.GetInt("HighScore").ToString());
+        Assert.Equal(new[] { score, score, score }, new[] { gui.HighScore.text, gui.Score.text, gui.GameOverScore.text });
+        Assert.False(movement.enabled);
+
+        PlayerPrefs.SetInt("HighScore", 1000);
+        Run("click GUIManager OnMainClicked", "click GUIManager OnGameClicked", "tilt -1", "frames 40");
+        Assert.True(ball.transform.position.x < -10);
+        Assert.Equal("GameOver", Program.Panel());
+        Assert.Equal(1000, PlayerPrefs.GetInt("HighScore"));
+        Assert.Equal("1000", gui.HighScore.text);
     }
 
     [Fact]
@@ -198,6 +236,26 @@ public class LevelTests : EngineTest
             Assert.True(Engine.quit);
             Assert.Contains("FirstTime=0", File.ReadAllLines(saved));
         }
+    }
+
+    [Fact]
+    public void MoreAppsOpensItsUrl()
+    {
+        Run("click GUIManager OnMoreApps");
+        Assert.Contains("OpenURL market://", Logged());
+    }
+
+    [Fact]
+    public void SoundManagerPlaysItsClipsUnlessMuted()
+    {
+        Logged();
+        Run("click SoundManager PlayButtonSound", "click SoundManager PlayBottleCrashSound", "click SoundManager PlayAgainstCarSound");
+        Assert.Equal("plays ButtonSound\nplays BottleCrashSound\nplays TruckCarSound\n", Logged());
+        Run("click SoundManager Offmusic", "click SoundManager PlayButtonSound");
+        Assert.True(SoundManager.Instance.musicSource.mute);
+        Assert.Equal("", Logged());
+        Run("click SoundManager OnMusic");
+        Assert.False(SoundManager.Instance.soundSource.mute || SoundManager.Instance.musicSource.mute);
     }
 
     [Fact]
