@@ -151,6 +151,7 @@ public static class Program
         enemy.AddComponent<MoveEnemy>();
         GameObject blueBottle = Asset(Thing("BlueBottle", "BlueBottle"));
         GameObject redBottle = Asset(Thing("RedBottle", "RedBottle"));
+        GameObject capsule = Asset(new GameObject("Capsule"));
         CreateonTriger first = Road("Road"), road = Road("Road"), road2 = Road("Road2");
         GameObject[] roads = { Asset(road.transform.root.gameObject), Asset(road2.transform.root.gameObject) };
         foreach (CreateonTriger segment in new[] { first, road, road2 })
@@ -159,7 +160,7 @@ public static class Program
             segment.Road2 = roads[1];
             segment.Enemy = enemy;
             segment.BlueBottle = blueBottle;
-            segment.Capsule = Asset(new GameObject("Capsule"));
+            segment.Capsule = capsule;
             segment.RedBottle = redBottle;
         }
         UnityEngine.Object.Instantiate(enemy, new Vector3(2, 0, 300), Quaternion.identity);

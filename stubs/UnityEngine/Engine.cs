@@ -23,7 +23,8 @@ namespace UnityEngine
         public static void Load(string name)
         {
             pendingLevel = null;
-            foreach (GameObject obj in objects.ToList()) Remove(obj);
+            foreach (GameObject obj in objects) obj.inLevel = false;
+            objects.Clear();
             building = true;
             levels[name]();
             building = false;
