@@ -41,7 +41,7 @@ namespace UnityEngine
         public static void Frame()
         {
             float dt = step * Time.timeScale;
-            List<MonoBehaviour> behaviours = objects.ToList().SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+            List<MonoBehaviour> behaviours = Behaviours();
             foreach (MonoBehaviour b in behaviours.Where(b => Live(b) && !b.started)) { b.started = true; b.Message("Start"); }
             foreach (MonoBehaviour b in behaviours.Where(b => Live(b) && b.started)) b.Message("Update");
             foreach (Rigidbody body in objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Rigidbody>()).ToList()) body.Step(dt);
@@ -49,6 +49,11 @@ namespace UnityEngine
             foreach (var d in doomed.Where(d => d.due <= time).ToList()) { doomed.Remove(d); if (d.obj.inLevel) Remove(d.obj); }
             Input.EndFrame();
             if (pendingLevel != null) Load(pendingLevel);
+        }
+
+        internal static List<MonoBehaviour> Behaviours()
+        {
+            return objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
         }
 
         static bool Live(Behaviour b) { return b.gameObject.inLevel && b.gameObject.activeInHierarchy && b.enabled; }
@@ -134,7 +139,7 @@ namespace UnityEngine
 
         public static void Quit()
         {
-            foreach (MonoBehaviour b in Engine.objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList()) b.Message("OnApplicationQuit");
+            foreach (MonoBehaviour b in Engine.Behaviours()) b.Message("OnApplicationQuit");
             Engine.quit = true;
         }
     }
