@@ -42,36 +42,36 @@ public class PlayerMovement : MonoBehaviour
         if (rb.velocity.z < maxspeed)
         {
             rb.AddForce(Vector3.forward * speed);
-            currentZ = (int)(transform.position.z / 5);
-            if (currentZ > previousZ)
-            {
-                previousZ = currentZ;
-                ScoreManager.Instance.score++;
-                ScoreManager.Instance.score += ScoreManager.Instance.Multiplyier;
-            }
-            float zMovement = Input.GetAxis("Vertical") * speed;
-            float xMovement = 0;
-            if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
-            {
-                xMovement = Input.acceleration.x;
+        }
+        currentZ = (int)(transform.position.z / 5);
+        if (currentZ > previousZ)
+        {
+            previousZ = currentZ;
+            ScoreManager.Instance.score++;
+            ScoreManager.Instance.score += ScoreManager.Instance.Multiplyier;
+        }
+        float zMovement = Input.GetAxis("Vertical") * speed;
+        float xMovement = 0;
+        if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
+        {
+            xMovement = Input.acceleration.x;
 
-            }
-            Vector3 pos = new Vector3(1, 0, 0) * xMovement * 6;
-            rb.AddForce(pos * speed);
+        }
+        Vector3 pos = new Vector3(1, 0, 0) * xMovement * 6;
+        rb.AddForce(pos * speed);
 
-            if (Input.GetKey(KeyCode.DownArrow))
-            {
-                rb.AddForce(Vector3.back * speed);
-            }
-            if (Input.GetKey(KeyCode.Space))
-            {
-            }
-            if (rb.transform.position.x > 8 || rb.transform.position.x < -10)
-            {
-                Debug.Log("GAME OVER");
-                GUIManager.Instance.OnGameOver();
+        if (Input.GetKey(KeyCode.DownArrow))
+        {
+            rb.AddForce(Vector3.back * speed);
+        }
+        if (Input.GetKey(KeyCode.Space))
+        {
+        }
+        if (rb.transform.position.x > 8 || rb.transform.position.x < -10)
+        {
+            Debug.Log("GAME OVER");
+            GUIManager.Instance.OnGameOver();
 
-            }
         }
     }
 
@@ -98,7 +98,7 @@ public class PlayerMovement : MonoBehaviour
         {
             if (col.transform.position.x < transform.position.x)
             {
-                rb.AddForce(Vector3.left);
+                rb.AddForce(Vector3.right);
                 Destroy(col.gameObject, 3);
             }
         }
@@ -106,7 +106,7 @@ public class PlayerMovement : MonoBehaviour
         {
             if (col.transform.position.x > transform.position.x)
             {
-                rb.AddForce(Vector3.right);
+                rb.AddForce(Vector3.left);
                 Destroy(col.gameObject, 3);
             }
         }

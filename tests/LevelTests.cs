@@ -132,6 +132,12 @@ public class LevelTests : EngineTest
         Assert.Equal("GameOver", Program.Panel());
         Assert.Equal(1000, PlayerPrefs.GetInt("HighScore"));
         Assert.Equal("1000", gui.HighScore.text);
+
+        Run("click GUIManager OnMainClicked", "tilt 0", "click GUIManager OnGameClicked");
+        ball.GetComponent<Rigidbody>().drag = 0;
+        Run("frames 100", "tilt 1", "frames 40");
+        Assert.True(movement.rb.velocity.z >= movement.maxspeed);
+        Assert.Equal("GameOver", Program.Panel());
     }
 
     [Fact]
@@ -155,10 +161,10 @@ public class LevelTests : EngineTest
     public void EnemyContactPushesTheBallAwaySidewaysAndIsRemoved()
     {
         Run("click GUIManager OnGameClicked", "frames 5", "hit Enemy");
-        Assert.True(movement.rb.velocity.x > 0);
+        Assert.True(movement.rb.velocity.x < 0);
         GameObject.Find("Enemy").transform.position = new Vector3(-5, 0, 50);
         Run("hit Enemy", "hit Enemy");
-        Assert.True(movement.rb.velocity.x < 0);
+        Assert.True(movement.rb.velocity.x > 0);
         Run("frames 155");
         Assert.Null(GameObject.Find("Enemy"));
     }
