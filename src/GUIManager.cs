@@ -252,10 +252,15 @@ public class GUIManager : MonoBehaviour
                 Debug.Log("TimeScale is: " + Time.timeScale);
                 if (!GameScreen.activeSelf)
                 {
-                    // Entering Game from Pause or after a reload restores time and movement here,
-                    // which is how play resumes after OnGameClicked.
+                    // Entering Game from Pause or after a reload restores time, movement and,
+                    // unless sound is set off, the sound that OnPauseClick muted; this is how play
+                    // resumes after OnGameClicked.
                     Time.timeScale = 1;
                     GameObject.Find("Player").GetComponent<PlayerMovement>().enabled = true;
+                    if (soundOnButton.activeSelf)
+                    {
+                        SoundManager.Instance.OnMusic();
+                    }
                     MainScreen.SetActive(false);
                     SettingsScreen.SetActive(false);
                     InstructionsScreen.SetActive(false);
@@ -290,8 +295,8 @@ public class GUIManager : MonoBehaviour
                 // Update still runs while timeScale is 0, so Escape can resume play from Pause.
                 if (Input.GetKeyUp(KeyCode.Escape))
                 {
-                    // This only changes the state, and the Game branch restores timeScale and
-                    // movement on the next frame.
+                    // This only changes the state, and the Game branch restores timeScale,
+                    // movement and sound on the next frame.
                     OnGameClicked();
                 }
                 break;

@@ -185,6 +185,7 @@ public class LevelTests : EngineTest
         Run("click GUIManager OnGameClicked", "frames 2");
         Assert.Equal("Game", Program.Panel());
         Assert.True(ball.transform.position.z > z);
+        Assert.False(SoundManager.Instance.soundSource.mute || SoundManager.Instance.musicSource.mute);
     }
 
     [Fact]
