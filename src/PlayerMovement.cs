@@ -50,14 +50,13 @@ public class PlayerMovement : MonoBehaviour
             ScoreManager.Instance.score++;
             ScoreManager.Instance.score += ScoreManager.Instance.Multiplyier;
         }
-        float zMovement = Input.GetAxis("Vertical") * speed;
         float xMovement = 0;
         if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
         {
             xMovement = Input.acceleration.x;
 
         }
-        Vector3 pos = new Vector3(1, 0, 0) * xMovement * 6;
+        Vector3 pos = Vector3.right * xMovement * 6;
         rb.AddForce(pos * speed);
 
         if (Input.GetKey(KeyCode.DownArrow))

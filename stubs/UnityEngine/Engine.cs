@@ -106,7 +106,7 @@ namespace UnityEngine
         public static float timeScale = 1;
     }
 
-    public enum KeyCode { None, Space, Escape, UpArrow, DownArrow }
+    public enum KeyCode { None, Space, Escape, DownArrow }
 
     public static class Input
     {
@@ -115,11 +115,6 @@ namespace UnityEngine
 
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return released.Contains(key); }
-
-        public static float GetAxis(string axisName)
-        {
-            return axisName != "Vertical" ? 0 : (GetKey(KeyCode.UpArrow) ? 1 : 0) - (GetKey(KeyCode.DownArrow) ? 1 : 0);
-        }
 
         // Host-only: the host presses and releases keys; GetKeyUp is true in the frame after a release.
         public static void Press(KeyCode key) { held.Add(key); }
