@@ -354,7 +354,7 @@ public class GUIManager : MonoBehaviour
     public void OnGameOver()
     {
         AdmobVNTIS_Interstitial._showInterstitial();
-        Score.text = string.Empty + ScoreManager.Instance.score.ToString();
+        Score.text = ScoreManager.Instance.score.ToString();
         // The comparison is strictly greater and GetInt defaults to 0. For example, a score of 120
         // over a stored 100 saves 120, a score of 100 over 100 leaves the stored value, and on
         // first play any positive score is saved.
@@ -363,7 +363,7 @@ public class GUIManager : MonoBehaviour
             PlayerPrefs.SetInt("HighScore", ScoreManager.Instance.score);
             PlayerPrefs.Save();
         }
-        HighScore.text = string.Empty + PlayerPrefs.GetInt("HighScore", 0);
+        HighScore.text = PlayerPrefs.GetInt("HighScore", 0).ToString();
         // Both the movement script and its speed are stopped, so the ball halts even before the
         // panel switches.
         GameObject.Find("Player").GetComponent<PlayerMovement>().enabled = false;
