@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// The jobs that need the whole level, played through the example host as a user types them.
+// What needs the whole level, played through the example host as a user types them.
 public class LevelTests : EngineTest
 {
     public LevelTests()
