@@ -102,7 +102,6 @@ public static class Program
         GameObject trigger = new GameObject("Trigger");
         trigger.transform.parent = new GameObject(name).transform;
         trigger.transform.position = new Vector3(0, 0, 500);
-        trigger.AddComponent<Collider>().isTrigger = true;
         return trigger.AddComponent<CreateonTriger>();
     }
 

@@ -106,7 +106,7 @@ namespace UnityEngine
         public static float timeScale = 1;
     }
 
-    public enum KeyCode { None, Space, Escape, DownArrow }
+    public enum KeyCode { Space, Escape, DownArrow }
 
     public static class Input
     {

@@ -28,7 +28,6 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity;
-        public float mass = 1;
         public float drag;
         Vector3 force;
 
@@ -37,16 +36,13 @@ namespace UnityEngine
         // One step of game time: forces to velocity, drag, velocity to position.
         internal void Step(float dt)
         {
-            velocity = (velocity + force * (dt / mass)) * System.Math.Max(0, 1 - drag * dt);
+            velocity = (velocity + force * dt) * System.Math.Max(0, 1 - drag * dt);
             force = Vector3.zero;
             transform.position = transform.position + velocity * dt;
         }
     }
 
-    public class Collider : Component
-    {
-        public bool isTrigger;
-    }
+    public class Collider : Component { }
 
     public class Collision
     {
